@@ -12,8 +12,6 @@ namespace CALRILOR.Widgets
 	{
 		Left = 0, Up, Right, Down
 	}
-	
-	public enum FrameStyle { Square, Rounded, Borderless, TopBottom, LeftRight };
 }
 
 namespace CALRILOR.Widgets.Controls
