@@ -1,0 +1,121 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using CALRILOR.Widgets.Controls;
+using Xunit;
+using Button = CALRILOR.Widgets.Controls.Button;
+using Label = CALRILOR.Widgets.Controls.Label;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WidgetTests
+{
+	/// <summary>
+	/// WidgetPreview's window as a user drives it: mouse, keys and the property grid reach Form1's
+	/// own handlers.
+	/// </summary>
+	public class PreviewTests
+	{
+		class Preview : WidgetPreview.Form1
+		{
+			public int Invalidations;
+			public Preview() { Invalidated += (s, e) => Invalidations++; Show(); }
+			public T Field<T>(string name)
+			{
+				return (T)typeof(WidgetPreview.Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+			}
+			public object Selected { get { return Field<PropertyGrid>("propertyGrid1").SelectedObject; } }
+			public void ClickAt(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
+			public Bitmap PaintCopy()
+			{
+				Bitmap bmp = new Bitmap(ClientSize.Width, ClientSize.Height);
+				using (Graphics g = Graphics.FromImage(bmp))
+					OnPaint(new PaintEventArgs(g, ClientRectangle));
+				return bmp;
+			}
+		}
+
+		[Fact]
+		public void StartLoadsTheWidgetsAndPaintsThemOnTheBackground()
+		{
+			using (Preview form = new Preview())
+			using (Bitmap shot = form.PaintCopy())
+			{
+				Listbox listbox = form.Field<Listbox>("listbox");
+				Assert.Equal(21, listbox.Count);
+				Assert.Same(listbox, form.Selected);
+				Assert.Equal(new Size(400, 300), form.Field<Picture>("picture").Image.Size);
+				Color background = ((Bitmap)form.BackgroundImage).GetPixel(600, 350);
+				// the frame's translucent red lies over the background, which itself stays as it was
+				Assert.True(shot.GetPixel(600, 350).R > background.R);
+				Assert.Equal(background, ((Bitmap)form.BackgroundImage).GetPixel(600, 350));
+			}
+		}
+
+		[Fact]
+		public void ClickFocusesTheTopmostWidgetAndBackgroundKeepsTheFocus()
+		{
+			using (Preview form = new Preview())
+			{
+				form.ClickAt(260, 60);
+				Assert.Same(form.Field<Button>("button"), form.Selected);
+				form.ClickAt(600, 300);
+				Assert.Same(form.Field<Frame>("frame"), form.Selected);
+				form.ClickAt(100, 450);
+				Assert.Same(form.Field<Frame>("frame"), form.Selected);
+			}
+		}
+
+		[Fact]
+		public void EditInTheGridSetsTheWidgetAndRepaints()
+		{
+			using (Preview form = new Preview())
+			{
+				form.ClickAt(240, 20);
+				Label label = form.Field<Label>("label");
+				Assert.Same(label, form.Selected);
+				GridItem root = form.Field<PropertyGrid>("propertyGrid1").SelectedGridItem;
+				while (root.Parent != null) root = root.Parent;
+				GridItem caption = Find(root, "Caption");
+				int before = form.Invalidations;
+				// the grid's own commit of an edited value, as when the user types it in
+				object[] args = { "Edited", null };
+				caption.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(caption, args);
+				Assert.Equal("Edited", label.Caption);
+				Assert.True(form.Invalidations > before);
+			}
+		}
+
+		static GridItem Find(GridItem item, string label)
+		{
+			if (item.Label == label) return item;
+			foreach (GridItem child in item.GridItems)
+			{
+				GridItem found = Find(child, label);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void KeysMoveAndSelectInTheFocusedListboxOnly()
+		{
+			using (Preview form = new Preview())
+			{
+				Listbox listbox = form.Field<Listbox>("listbox");
+				form.Key(Keys.Down);
+				form.Key(Keys.Down);
+				form.Key(Keys.Down);
+				form.Key(Keys.Up);
+				form.Key(Keys.Enter);
+				Assert.Equal(2, listbox.CursorIndex);
+				Assert.Equal(2, listbox.SelectedIndex);
+				form.ClickAt(260, 60);
+				form.Key(Keys.Down);
+				Assert.Equal(2, listbox.CursorIndex);
+			}
+		}
+	}
+}
