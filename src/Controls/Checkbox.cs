@@ -91,6 +91,7 @@ namespace CALRILOR.Widgets.Controls
 			Bitmap bmp = new Bitmap((int)Width, (int)Height);
 			Graphics bmpG = Graphics.FromImage(bmp);
 			render(bmpG);
+			g.FillRectangle(new SolidBrush(backgroundColor), screenArea);
 			g.DrawImage(bmp, screenArea);
 			bmp.Dispose();
 			bmp = null;

@@ -150,6 +150,7 @@ namespace CALRILOR.Widgets.Controls
 		public override void Render(Graphics g)
 		{
 			if(!isVisible) return;
+			g.FillRectangle(new SolidBrush(backgroundColor), screenArea);
 			Brush brush = null;
 
 			RectangleF rect = screenArea;

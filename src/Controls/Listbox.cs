@@ -178,6 +178,7 @@ namespace CALRILOR.Widgets.Controls
 		#region Public Methods IWidgetControl
 		public override void Render(Graphics g)
 		{	
+			if(!isVisible) return;
 			frame.BackgroundColor = this.backgroundColor;
 			frame.ScreenArea = this.screenArea;
 			frame.Render( g );
@@ -198,12 +199,13 @@ namespace CALRILOR.Widgets.Controls
 			float screenLoc = this.Top + 4;
 			int displayIndex = this.displayStartIndex;
 			// The order of these clamps matters. First pull the window back so it is not past the
-			// end. Then make it follow the cursor down, then up. The final check stops a short
-			// list from producing a negative start.
+			// end. Then make it follow the cursor down, so that the cursor is on one of the first
+			// visibleItems rows, then up. The final check stops a short list from producing a
+			// negative start.
 			if (this.displayStartIndex > items.Count-visibleItems)
 				displayIndex = items.Count-visibleItems;
-			if (this.cursorIndex > displayIndex+visibleItems)
-				displayIndex = this.cursorIndex-visibleItems;
+			if (this.cursorIndex >= displayIndex+visibleItems)
+				displayIndex = this.cursorIndex-visibleItems+1;
 			if (this.cursorIndex < displayIndex)
 				displayIndex = this.cursorIndex;
 			// When there are no items this stays negative, and the draw loop below exits before it
@@ -252,7 +254,8 @@ namespace CALRILOR.Widgets.Controls
 					break;
 				}
 			}
-			this.vscrollbar.Render(g);
+			if (showScrollbar)
+				this.vscrollbar.Render(g);
 		}
 		#endregion
 

@@ -42,6 +42,8 @@ namespace CALRILOR.Widgets.Controls
 
 		public override void Render(Graphics g)
 		{
+			if(!isVisible) return;
+			g.FillRectangle(new SolidBrush(this.backgroundColor), this.screenArea);
 			if (this.image == null)
 				return;
 			
@@ -56,8 +58,7 @@ namespace CALRILOR.Widgets.Controls
 			float srcAspect = sx/sy;
 			// These three steps fit the image's source size (sx, sy) to the box while keeping the
 			// image's aspect ratio. For example, a 200x100 image in a 100x100 box becomes 100x50
-			// and is centred with oy offset by 25. DrawImage below still draws at width x height,
-			// so the computed sx and sy only affect ox and oy.
+			// and is centred with oy offset by 25. DrawImage below then draws at that fitted size.
 			if (keepAspectRatio)
 			{
 				if (sy<Height)
@@ -81,6 +82,8 @@ namespace CALRILOR.Widgets.Controls
 					ox+=((width-sx)/2.0f);
 				if (sy<height)
 					oy+=((height-sy)/2.0f);
+				width = sx;
+				height = sy;
 			}
 			g.DrawImage(image,ox,oy,width,height);
 

@@ -65,6 +65,7 @@ namespace CALRILOR.Widgets.Controls
 
 		public override void Render(Graphics g)
 		{
+			if(!isVisible) return;
 
 			g.FillRectangle(new SolidBrush(this.backgroundColor),this.screenArea);
 

@@ -100,6 +100,38 @@ namespace WidgetTests
 		}
 
 		[Fact]
+		public void ListboxViewFollowsTheCursorToTheEndAndBack()
+		{
+			using (Preview form = new Preview())
+			{
+				for (int i = 0; i < 25; i++)
+					form.Key(Keys.Down);
+				Assert.Equal(20, form.Field<Listbox>("listbox").CursorIndex);
+				Assert.Equal(new[] { 280, 298 }, CursorRow(form));
+				for (int i = 0; i < 25; i++)
+					form.Key(Keys.Up);
+				Assert.Equal(new[] { 14, 32 }, CursorRow(form));
+			}
+		}
+
+		/// <summary>The first and last line of the listbox's blue cursor highlight, painted.</summary>
+		static int[] CursorRow(Preview form)
+		{
+			int first = -1, last = -1;
+			using (Bitmap shot = form.PaintCopy())
+				for (int y = 10; y < 315; y++)
+				{
+					Color c = shot.GetPixel(150, y);
+					if (c.B > c.R + 60)
+					{
+						if (first < 0) first = y;
+						last = y;
+					}
+				}
+			return new[] { first, last };
+		}
+
+		[Fact]
 		public void KeysMoveAndSelectInTheFocusedListboxOnly()
 		{
 			using (Preview form = new Preview())

@@ -145,6 +145,53 @@ namespace WidgetTests
 				// the scroll bar's block in FontColor at the right edge
 				Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(115, 50).ToArgb());
 			}
+			listbox.ShowScrollbar = false;
+			using (Bitmap bmp = Draw(listbox))
+				Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(115, 50).ToArgb());
+		}
+
+		static Bitmap Plain(int width, int height, Color color)
+		{
+			Bitmap bmp = new Bitmap(width, height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.Clear(color);
+			return bmp;
+		}
+
+		[Fact]
+		public void EveryWidgetFillsItsBackgroundAndDrawsNothingWhenHidden()
+		{
+			Picture picture = new Picture();
+			picture.Image = Plain(40, 30, Color.Red);
+			IWidgetControl[] widgets = { new Frame(), new Label(), new Button(), new Checkbox(), new Listbox(), picture, new VScrollBar() };
+			foreach (IWidgetControl widget in widgets)
+			{
+				widget.ScreenArea = new RectangleF(0, 0, 120, 120);
+				widget.BackgroundColor = Color.Lime;
+				using (Bitmap bmp = Draw(widget))
+					Assert.True(bmp.GetPixel(60, 110).ToArgb() == Color.Lime.ToArgb(), widget.GetType().Name + " fills");
+				widget.Visible = false;
+				using (Bitmap bmp = Draw(widget))
+					Assert.False(Has(bmp, new Rectangle(0, 0, 120, 120), Color.Lime), widget.GetType().Name + " hides");
+			}
+		}
+
+		[Fact]
+		public void PictureKeepsItsAspectRatioCentredInTheBox()
+		{
+			Picture picture = new Picture();
+			picture.ScreenArea = new RectangleF(10, 10, 100, 100);
+			picture.Image = Plain(400, 300, Color.Blue);
+			using (Bitmap bmp = Draw(picture))
+			{
+				Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(60, 20).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(60, 25).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(60, 94).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(60, 100).ToArgb());
+			}
+			picture.KeepAspectRatio = false;
+			using (Bitmap bmp = Draw(picture))
+				Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(60, 12).ToArgb());
 		}
 
 		[Fact]
