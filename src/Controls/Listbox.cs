@@ -214,9 +214,9 @@ namespace CALRILOR.Widgets.Controls
 				displayIndex = 0;
 			this.displayStartIndex = displayIndex;
 
-			// The scroll bar is given Count-1 as its item count. With one item that is 0, and
+			// The scroll bar is given Count as its item count. With no items that is 0, and
 			// VScrollBar divides by this value.
-			this.vscrollbar.ItemCount = items.Count-1;
+			this.vscrollbar.ItemCount = items.Count;
 			this.vscrollbar.ItemsDisplayed = visibleItems;
 			this.vscrollbar.ScrollIndex = displayIndex;
 			this.vscrollbar.ScreenArea = new RectangleF(Right-8, (int)Top, 8, (int)Height);

@@ -107,27 +107,32 @@ namespace WidgetTests
 				for (int i = 0; i < 25; i++)
 					form.Key(Keys.Down);
 				Assert.Equal(20, form.Field<Listbox>("listbox").CursorIndex);
-				Assert.Equal(new[] { 280, 298 }, CursorRow(form));
+				using (Bitmap shot = form.PaintCopy())
+				{
+					Assert.Equal(new[] { 280, 298 }, CursorRow(shot));
+					// the scroll bar's block ends inside the listbox
+					Assert.Equal(((Bitmap)form.BackgroundImage).GetPixel(206, 318), shot.GetPixel(206, 318));
+				}
 				for (int i = 0; i < 25; i++)
 					form.Key(Keys.Up);
-				Assert.Equal(new[] { 14, 32 }, CursorRow(form));
+				using (Bitmap shot = form.PaintCopy())
+					Assert.Equal(new[] { 14, 32 }, CursorRow(shot));
 			}
 		}
 
-		/// <summary>The first and last line of the listbox's blue cursor highlight, painted.</summary>
-		static int[] CursorRow(Preview form)
+		/// <summary>The first and last line of the listbox's blue cursor highlight.</summary>
+		static int[] CursorRow(Bitmap shot)
 		{
 			int first = -1, last = -1;
-			using (Bitmap shot = form.PaintCopy())
-				for (int y = 10; y < 315; y++)
+			for (int y = 10; y < 315; y++)
+			{
+				Color c = shot.GetPixel(150, y);
+				if (c.B > c.R + 60)
 				{
-					Color c = shot.GetPixel(150, y);
-					if (c.B > c.R + 60)
-					{
-						if (first < 0) first = y;
-						last = y;
-					}
+					if (first < 0) first = y;
+					last = y;
 				}
+			}
 			return new[] { first, last };
 		}
 
