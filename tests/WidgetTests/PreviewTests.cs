@@ -27,7 +27,17 @@ namespace WidgetTests
 			}
 			public object Selected { get { return Field<PropertyGrid>("propertyGrid1").SelectedObject; } }
 			public void ClickAt(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
-			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
+			/// <summary>A key press as the message loop hands it to the control with the keyboard focus.</summary>
+			public void Key(Keys key)
+			{
+				Control focused = this;
+				while (focused.ContainsFocus && !focused.Focused)
+					foreach (Control child in focused.Controls)
+						if (child.ContainsFocus) { focused = child; break; }
+				Message msg = Message.Create(focused.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+				if (!focused.PreProcessMessage(ref msg))
+					typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(focused, new object[] { msg });
+			}
 			public Bitmap PaintCopy()
 			{
 				Bitmap bmp = new Bitmap(ClientSize.Width, ClientSize.Height);
@@ -152,6 +162,11 @@ namespace WidgetTests
 				form.ClickAt(260, 60);
 				form.Key(Keys.Down);
 				Assert.Equal(2, listbox.CursorIndex);
+				// with the keyboard focus in the grid's rows, as after a click there
+				form.ClickAt(100, 100);
+				form.Field<PropertyGrid>("propertyGrid1").Controls[0].Controls[0].Focus();
+				form.Key(Keys.Down);
+				Assert.Equal(3, listbox.CursorIndex);
 			}
 		}
 	}
