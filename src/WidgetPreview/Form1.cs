@@ -253,16 +253,20 @@ namespace WidgetPreview
 		}
 
 		/// <summary>
-		/// A key that the control with the keyboard focus takes as a dialog key never raises
-		/// KeyDown (under Mono the property grid's inner control does so with the arrow keys), so
-		/// every key is handed to Form1_KeyDown here first; one the focused widget leaves goes on
-		/// as before.
+		/// Under Mono the property grid's inner control that holds the keyboard focus at start
+		/// takes Up and Down as dialog keys for focus moves, so they never raise KeyDown. They are
+		/// handed to Form1_KeyDown here first; one the focused widget leaves goes on as before.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			KeyEventArgs e = new KeyEventArgs(keyData);
-			Form1_KeyDown(this, e);
-			return e.Handled || base.ProcessCmdKey(ref msg, keyData);
+			if (keyData == Keys.Up || keyData == Keys.Down)
+			{
+				KeyEventArgs e = new KeyEventArgs(keyData);
+				Form1_KeyDown(this, e);
+				if (e.Handled)
+					return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void propertyGrid1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
