@@ -118,20 +118,13 @@ namespace WidgetTests
 			}
 		}
 
-		static Listbox NewListbox(int items)
+		[Fact]
+		public void ListboxDrawsCursorSelectionAndScrollBar()
 		{
 			Listbox listbox = new Listbox();
 			listbox.ScreenArea = new RectangleF(0, 0, 120, 110);
 			listbox.BorderStyle = FrameStyle.Square;
-			for (int i = 1; i <= items; i++)
-				listbox.Add("Item " + i);
-			return listbox;
-		}
-
-		[Fact]
-		public void ListboxDrawsCursorSelectionAndScrollBar()
-		{
-			Listbox listbox = NewListbox(3);
+			listbox.AddRange(new[] { "Item 1", "Item 2", "Item 3" });
 			listbox.CursorDown();
 			listbox.Select();
 			listbox.CursorUp();
