@@ -129,15 +129,17 @@ namespace CALRILOR.Widgets.Controls
 			GraphicsPath path = new GraphicsPath();
 
 			// The outline runs clockwise from the top-left corner and uses radius*2 boxes for each
-			// arc. The radius should be at most half the width and height or the edges cross.
+			// arc. The radius should be at most half the width and height or the edges cross. A
+			// radius of 0 leaves out the arcs, which GDI+ rejects at that size, so the lines make
+			// a plain box.
 			path.AddLine(x+radius, y, x + width - (radius * 2), y);
-			path.AddArc(x + width - (radius * 2), y, radius * 2, radius * 2, 270, 90);
+			if (radius > 0) path.AddArc(x + width - (radius * 2), y, radius * 2, radius * 2, 270, 90);
 			path.AddLine(x + width, y + radius, x + width, y + height - (radius * 2));
-			path.AddArc(x + width - (radius * 2), y + height - (radius * 2), radius * 2, radius * 2, 0, 90);
+			if (radius > 0) path.AddArc(x + width - (radius * 2), y + height - (radius * 2), radius * 2, radius * 2, 0, 90);
 			path.AddLine(x + width - (radius * 2), y + height, x + radius, y + height);
-			path.AddArc(x, y + height - (radius * 2), radius * 2, radius * 2, 90, 90);
+			if (radius > 0) path.AddArc(x, y + height - (radius * 2), radius * 2, radius * 2, 90, 90);
 			path.AddLine(x, y + height - (radius * 2), x, y + radius);
-			path.AddArc(x, y, radius * 2, radius * 2, 180, 90);
+			if (radius > 0) path.AddArc(x, y, radius * 2, radius * 2, 180, 90);
 			path.CloseFigure();
 			
 			// The fill comes before the stroke so the border is not covered.

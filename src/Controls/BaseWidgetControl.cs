@@ -221,6 +221,7 @@ namespace CALRILOR.Widgets.Controls
 			sb.Append( SerializationHelper.GetPropertyXML( "BackgroundColor", BackgroundColor ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "ScreenArea", ScreenArea ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "ZOrder", ZOrder ) );
+			sb.Append( SerializationHelper.GetPropertyXML( "Visible", Visible ) );
 			// Placeholder that derived getXML overrides replace with their props plus a fresh
 			// marker, so every level of the hierarchy can extend the output.
 			sb.Append( "<!-- Additional Props -->\n" );

@@ -143,6 +143,7 @@ namespace CALRILOR.Widgets.Controls
 			sb.Append( SerializationHelper.GetPropertyXML( "BorderWidth", BorderWidth ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "Caption", Caption ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionAlignment", CaptionAlignment ) );
+			sb.Append( SerializationHelper.GetPropertyXML( "CaptionLineAlignment", CaptionLineAlignment ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionFormatFlags", CaptionFormatFlags ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionTrimming", CaptionTrimming ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "Font", Font ) );

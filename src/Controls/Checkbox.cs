@@ -83,11 +83,11 @@ namespace CALRILOR.Widgets.Controls
 		/// <param name="g">Graphics object</param>
 		public override void Render(Graphics g)
 		{
-			if(!isVisible) return;
+			if(!isVisible || Width < 1 || Height < 1) return;
 			
 			// Drawn into a bitmap of the control size so render can use local coordinates; the
 			// size is truncated to int and must be at least 1 by 1 or the Bitmap constructor
-			// throws.
+			// throws, so a smaller control returns above and draws nothing.
 			Bitmap bmp = new Bitmap((int)Width, (int)Height);
 			Graphics bmpG = Graphics.FromImage(bmp);
 			render(bmpG);

@@ -185,6 +185,7 @@ namespace CALRILOR.Widgets.Controls
 			sb.Append( "<!-- Label Props -->\n" );
 			sb.Append( SerializationHelper.GetPropertyXML( "Caption", Caption ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionAlignment", CaptionAlignment ) );
+			sb.Append( SerializationHelper.GetPropertyXML( "CaptionLineAlignment", CaptionLineAlignment ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionFormatFlags", CaptionFormatFlags ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "CaptionTrimming", CaptionTrimming ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "Font", Font ) );

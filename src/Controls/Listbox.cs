@@ -68,6 +68,7 @@ namespace CALRILOR.Widgets.Controls
 		public void Clear () 
 		{
 			items.Clear();
+			cursorIndex = 0;
 		}
 		public int Count 
 		{
@@ -208,8 +209,7 @@ namespace CALRILOR.Widgets.Controls
 				displayIndex = this.cursorIndex-visibleItems+1;
 			if (this.cursorIndex < displayIndex)
 				displayIndex = this.cursorIndex;
-			// When there are no items this stays negative, and the draw loop below exits before it
-			// indexes into the list.
+			// When there are no items the draw loop below exits before it indexes into the list.
 			if (displayIndex < 0 && items.Count>0)
 				displayIndex = 0;
 			this.displayStartIndex = displayIndex;
@@ -236,7 +236,7 @@ namespace CALRILOR.Widgets.Controls
 
 			while (screenLoc < Bottom-itemSize.Height)
 			{
-				if (displayIndex < 0)
+				if (displayIndex < 0 || items.Count == 0)
 				{
 					break;
 				}

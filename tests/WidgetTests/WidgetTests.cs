@@ -45,9 +45,11 @@ namespace WidgetTests
 		[InlineData(FrameStyle.Borderless, "Red", "Red", "Red")]
 		[InlineData(FrameStyle.LeftRight, "Black", "Red", "Black")]
 		[InlineData(FrameStyle.TopBottom, "Red", "Black", "Black")]
-		public void FrameDrawsItsStyle(FrameStyle style, string leftEdge, string topEdge, string corner)
+		[InlineData(FrameStyle.Rounded, "Black", "Black", "Black", 0f)]
+		public void FrameDrawsItsStyle(FrameStyle style, string leftEdge, string topEdge, string corner, float radius = 10)
 		{
 			Frame frame = new Frame();
+			frame.RoundedBorderRadius = radius;
 			frame.ScreenArea = new RectangleF(10, 10, 100, 100);
 			frame.BackgroundColor = Color.Red;
 			frame.BorderStyle = style;
@@ -116,6 +118,9 @@ namespace WidgetTests
 				Assert.True(Has(bmp, boxCentre, Color.Blue));
 				Assert.True(Has(bmp, new Rectangle(25, 0, 60, 30), Color.Blue));
 			}
+			// collapsed to no width, as Right left of Left makes it
+			checkbox.Right = -1;
+			Draw(checkbox).Dispose();
 		}
 
 		[Fact]
@@ -235,13 +240,20 @@ namespace WidgetTests
 			IWidgetControl[] widgets = { new Frame(), new Label(), new Button(), new Checkbox(), new Listbox(), new Picture(), new VScrollBar() };
 			foreach (IWidgetControl widget in widgets)
 			{
+				widget.Visible = false;
 				string xml = widget.getXML();
 				string type = widget.GetType().Name;
+				Assert.Contains("<prop name=\"Visible\" value=\"False\" />", xml);
 				Assert.StartsWith("<widget name=\"" + widget.Name + "\" type=\"" + widget.GetType().FullName + "\">", xml);
 				Assert.Contains("<prop name=\"ScreenArea\" type=\"System.Drawing.RectangleF\">", xml);
 				Assert.Single(Regex.Matches(xml, "<!-- Additional Props -->"));
 				Assert.Matches("<!-- " + type + " Props -->\n(   <prop .*\n)+<!-- Additional Props -->\n\n</widget>\n$", xml);
 			}
+			Button button = new Button();
+			Label label = new Label();
+			button.CaptionLineAlignment = label.CaptionLineAlignment = StringAlignment.Far;
+			Assert.Contains("<prop name=\"CaptionLineAlignment\" value=\"Far\" />", button.getXML());
+			Assert.Contains("<prop name=\"CaptionLineAlignment\" value=\"Far\" />", label.getXML());
 			string own = new OwnWidget().getXML();
 			Assert.Contains("<prop name=\"ControlType\" value=\"OwnWidget\" />", own);
 			Assert.Contains("<prop name=\"CALRILORAssembly\" value=\"WidgetTests\" />", own);
@@ -287,8 +299,13 @@ namespace WidgetTests
 			listbox.Select();
 			Assert.Equal(1, raised);
 			Assert.Equal("b", listbox.SelectedText);
+			// repaints of the emptied list, one row tall, and of the list refilled after Clear
+			listbox.ScreenArea = new RectangleF(0, 0, 120, 40);
 			listbox.Clear();
 			Assert.Equal(0, listbox.Count);
+			Draw(listbox).Dispose();
+			listbox.Add("e");
+			Draw(listbox).Dispose();
 		}
 
 		[Fact]
