@@ -1,5 +1,8 @@
+using System;
 using System.Text;
 using System.Drawing;
+using System.Globalization;
+using System.Security;
 
 namespace CALRILOR.Widgets
 {
@@ -23,9 +26,8 @@ namespace CALRILOR.Widgets
 		public static string GetPropertyXML(string name, object property)
 		{
 			string retval = "";
-			// Dispatches on the runtime type. A null property throws here. Names and values are
-			// not XML-escaped, so quotes or angle brackets in a Name or ToString result produce
-			// invalid XML.
+			// Dispatches on the runtime type. A null property throws here. Names are not
+			// XML-escaped, so they must not hold quotes or angle brackets.
 			switch (property.GetType().FullName)
 			{
 				case "System.Drawing.Color":
@@ -38,9 +40,9 @@ namespace CALRILOR.Widgets
 					retval = SerializeFont( name, (Font)property);
 					break;
 				default:
-					// Any other type is written with ToString, so numbers use the current culture
-					// format.
-					retval = "   <prop name=\"" + name + "\" value=\"" + property.ToString() + "\" />\n";
+					// Any other type is written as XML-escaped text, numbers in the invariant
+					// culture's format.
+					retval = "   <prop name=\"" + name + "\" value=\"" + SecurityElement.Escape(Convert.ToString(property, CultureInfo.InvariantCulture)) + "\" />\n";
 					break;
 			}
 			return retval;
@@ -65,12 +67,12 @@ namespace CALRILOR.Widgets
 			
 			sb.Append("   <prop name=\"" + name + 
 						"\" type=\"System.Drawing.RectangleF\">\n");
-			// Each float is written with the current culture's ToString, so a decimal comma can
-			// appear depending on the machine.
-			sb.Append("      <set name=\"X\" value=\"" + property.X.ToString() + "\" />\n");
-			sb.Append("      <set name=\"Y\" value=\"" + property.Y.ToString() + "\" />\n" );
-			sb.Append("      <set name=\"Width\" value=\"" + property.Width.ToString() + "\" />\n" );
-			sb.Append("      <set name=\"Height\" value=\"" + property.Height.ToString() + "\" />\n" );
+			// Each float is written in the invariant culture, so a skin reads the same on every
+			// machine.
+			sb.Append("      <set name=\"X\" value=\"" + property.X.ToString(CultureInfo.InvariantCulture) + "\" />\n");
+			sb.Append("      <set name=\"Y\" value=\"" + property.Y.ToString(CultureInfo.InvariantCulture) + "\" />\n" );
+			sb.Append("      <set name=\"Width\" value=\"" + property.Width.ToString(CultureInfo.InvariantCulture) + "\" />\n" );
+			sb.Append("      <set name=\"Height\" value=\"" + property.Height.ToString(CultureInfo.InvariantCulture) + "\" />\n" );
 			sb.Append("   </prop>\n" );
 			return sb.ToString();
 		}

@@ -82,8 +82,8 @@ namespace CALRILOR.Widgets.Controls
 		{
 			if(!isVisible) return;
 			
-			// A new pen and brush are made on every render.
-			Pen pen = new Pen(new SolidBrush(borderColor), borderWidth);
+			// A new pen and brush are made on every render and disposed at its end.
+			Pen pen = new Pen(borderColor, borderWidth);
 			Brush brush = new SolidBrush(backgroundColor);
 
 			switch(frameStyle)
@@ -109,7 +109,8 @@ namespace CALRILOR.Widgets.Controls
 				DrawTopBottomBorders(g, pen, brush);
 				break;
 			}
-			
+			pen.Dispose();
+			brush.Dispose();
 		}
 
 		/// <summary>

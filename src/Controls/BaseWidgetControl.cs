@@ -213,10 +213,9 @@ namespace CALRILOR.Widgets.Controls
 		public virtual string getXML()
 		{
 			StringBuilder sb = new StringBuilder();
-			// Name and type are put in the attribute text as they are, with no escaping.
-			// Subclasses rely on the "Additional Props" marker below to splice in their own
-			// properties.
-			sb.Append( "<widget name=\"" + name + "\" type=\"" + this.GetType().FullName + "\">\n" );
+			// The name is XML-escaped in the attribute text. Subclasses rely on the "Additional
+			// Props" marker below to splice in their own properties.
+			sb.Append( "<widget name=\"" + System.Security.SecurityElement.Escape(name) + "\" type=\"" + this.GetType().FullName + "\">\n" );
 			sb.Append( "<!-- Base Widget Control Props -->\n" );
 			sb.Append( SerializationHelper.GetPropertyXML( "BackgroundColor", BackgroundColor ) );
 			sb.Append( SerializationHelper.GetPropertyXML( "ScreenArea", ScreenArea ) );

@@ -91,7 +91,8 @@ namespace CALRILOR.Widgets.Controls
 			Bitmap bmp = new Bitmap((int)Width, (int)Height);
 			Graphics bmpG = Graphics.FromImage(bmp);
 			render(bmpG);
-			g.FillRectangle(new SolidBrush(backgroundColor), screenArea);
+			bmpG.Dispose();
+			using (Brush fill = new SolidBrush(backgroundColor)) g.FillRectangle(fill, screenArea);
 			g.DrawImage(bmp, screenArea);
 			bmp.Dispose();
 			bmp = null;
@@ -123,6 +124,8 @@ namespace CALRILOR.Widgets.Controls
 					g.DrawLine(pen, dimension+j, 3+j, j, dimension+3+j);
 				}
 				g.DrawString(caption, font, brush, layoutBorder);
+				pen.Dispose();
+				if(j == 0) brush.Dispose();
 			}
 		}
 

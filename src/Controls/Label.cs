@@ -150,7 +150,7 @@ namespace CALRILOR.Widgets.Controls
 		public override void Render(Graphics g)
 		{
 			if(!isVisible) return;
-			g.FillRectangle(new SolidBrush(backgroundColor), screenArea);
+			using (Brush fill = new SolidBrush(backgroundColor)) g.FillRectangle(fill, screenArea);
 			Brush brush = null;
 
 			RectangleF rect = screenArea;
@@ -164,6 +164,7 @@ namespace CALRILOR.Widgets.Controls
 				rect.Height -= 1;
 				brush = new SolidBrush(shadowColor);
 				g.DrawString (caption, font, brush, rect, stringFormat);
+				brush.Dispose();
 				// Only X and Y are restored, so the main text uses an area one pixel narrower and
 				// shorter. This keeps line breaks and trimming the same as the shadow's.
 				rect.X -= 1;
@@ -172,6 +173,7 @@ namespace CALRILOR.Widgets.Controls
 			// A new brush is made on every render.
 			brush = new SolidBrush(fontColor);
 			g.DrawString(caption, font, brush, rect, stringFormat);
+			brush.Dispose();
 		}
 
 		/// <summary>

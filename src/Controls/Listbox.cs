@@ -241,7 +241,7 @@ namespace CALRILOR.Widgets.Controls
 					break;
 				}
 				if (displayIndex == this.cursorIndex)
-					g.FillRectangle(new SolidBrush(Color.FromArgb(128,Color.Blue)),new RectangleF(new PointF(Left+4,screenLoc),itemSize));
+					using (Brush cursorBrush = new SolidBrush(Color.FromArgb(128,Color.Blue))) g.FillRectangle(cursorBrush,new RectangleF(new PointF(Left+4,screenLoc),itemSize));
 
 				// The text is drawn twice. The first pass is black and offset by one pixel, which
 				// acts as a drop shadow under the coloured text.
@@ -256,6 +256,9 @@ namespace CALRILOR.Widgets.Controls
 			}
 			if (showScrollbar)
 				this.vscrollbar.Render(g);
+			drawBrush.Dispose();
+			selBrush.Dispose();
+			format.Dispose();
 		}
 		#endregion
 

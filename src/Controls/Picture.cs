@@ -27,9 +27,10 @@ namespace CALRILOR.Widgets.Controls
 		public Image Image
 		{
 			get { return this.image; }
-			// The previous image is disposed before the new one is stored. Callers must not keep
-			// using an image they have handed over once it is replaced.
-			set { if (this.image != null) this.image.Dispose(); this.image = value; }
+			// The previous image is disposed before the new one is stored, unless the same image
+			// is set again. Callers must not keep using an image they have handed over once it is
+			// replaced.
+			set { if (this.image != null && this.image != value) this.image.Dispose(); this.image = value; }
 		}
 		public bool KeepAspectRatio
 		{
@@ -43,7 +44,7 @@ namespace CALRILOR.Widgets.Controls
 		public override void Render(Graphics g)
 		{
 			if(!isVisible) return;
-			g.FillRectangle(new SolidBrush(this.backgroundColor), this.screenArea);
+			using (Brush fill = new SolidBrush(this.backgroundColor)) g.FillRectangle(fill, this.screenArea);
 			if (this.image == null)
 				return;
 			

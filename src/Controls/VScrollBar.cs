@@ -67,7 +67,7 @@ namespace CALRILOR.Widgets.Controls
 		{
 			if(!isVisible) return;
 
-			g.FillRectangle(new SolidBrush(this.backgroundColor),this.screenArea);
+			using (Brush fill = new SolidBrush(this.backgroundColor)) g.FillRectangle(fill,this.screenArea);
 
 			
 			// An itemCount of 0 gives an infinite height here. For example, Height 100 with 10
@@ -76,9 +76,9 @@ namespace CALRILOR.Widgets.Controls
 			float blobTop = this.Top + this.scrollIndex * itemHeight;
 			// The block is not clipped, so if ItemsDisplayed exceeds ItemCount it extends past the
 			// bottom of the bar.
-			g.FillRectangle(new SolidBrush( this.fontColor ), this.Left, blobTop, this.Width, itemHeight * this.itemsDisplayed);
+			using (Brush blob = new SolidBrush( this.fontColor )) g.FillRectangle(blob, this.Left, blobTop, this.Width, itemHeight * this.itemsDisplayed);
 
-			g.DrawRectangle(new Pen( borderColor, (float)borderWidth ), this.Left, this.Top, this.Width, this.Height);
+			using (Pen pen = new Pen( borderColor, (float)borderWidth )) g.DrawRectangle(pen, this.Left, this.Top, this.Width, this.Height);
 		}
 		#endregion
 

@@ -201,6 +201,7 @@ namespace WidgetPreview
 			picture.Render(g);
 
 			e.Graphics.DrawImage(bmp, 0, 0);
+			g.Dispose();
 			bmp.Dispose();
 		}
 
