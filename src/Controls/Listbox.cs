@@ -196,7 +196,7 @@ namespace CALRILOR.Widgets.Controls
 			itemSize.Width = Width-12;
 			// One row is reserved as slack. For example, Height 100 and a row height of 20 give 4
 			// visible rows.
-			int visibleItems = (int)((float)this.Height / itemSize.Height)-1;
+			int visibleItems = (int)(this.Height / itemSize.Height)-1;
 			float screenLoc = this.Top + 4;
 			int displayIndex = this.displayStartIndex;
 			// The order of these clamps matters. First pull the window back so it is not past the

@@ -72,13 +72,13 @@ namespace CALRILOR.Widgets.Controls
 			
 			// An itemCount of 0 gives an infinite height here. For example, Height 100 with 10
 			// items gives 10 pixels per item, so a ScrollIndex of 3 puts the block at Top+30.
-			float itemHeight = (float)Height/this.itemCount;
+			float itemHeight = Height/this.itemCount;
 			float blobTop = this.Top + this.scrollIndex * itemHeight;
 			// The block is not clipped, so if ItemsDisplayed exceeds ItemCount it extends past the
 			// bottom of the bar.
 			using (Brush blob = new SolidBrush( this.fontColor )) g.FillRectangle(blob, this.Left, blobTop, this.Width, itemHeight * this.itemsDisplayed);
 
-			using (Pen pen = new Pen( borderColor, (float)borderWidth )) g.DrawRectangle(pen, this.Left, this.Top, this.Width, this.Height);
+			using (Pen pen = new Pen( borderColor, borderWidth )) g.DrawRectangle(pen, this.Left, this.Top, this.Width, this.Height);
 		}
 		#endregion
 
