@@ -95,7 +95,6 @@ namespace CALRILOR.Widgets.Controls
 			using (Brush fill = new SolidBrush(backgroundColor)) g.FillRectangle(fill, screenArea);
 			g.DrawImage(bmp, screenArea);
 			bmp.Dispose();
-			bmp = null;
 		}
 
 		private void render(Graphics g)

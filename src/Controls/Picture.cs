@@ -53,7 +53,6 @@ namespace CALRILOR.Widgets.Controls
 			float width = Width;
 			float height = Height;
 			float sx, sy;
-			float aspect = width/height;
 			sx = image.Width;
 			sy = image.Height;
 			float srcAspect = sx/sy;
